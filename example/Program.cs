@@ -136,6 +136,7 @@ public static class Program
         var pug = new GameObject("Pug");
         pug.AddComponent<SpriteRenderer>().sprite = Art("Pug");
         pug.AddComponent<DestroyPugTime>().durationTime = 2;
+        pug.SetActive(false);
 
         var start = new GameObject("Start Spawn").AddComponent<StartSpawn>();
         var end = new GameObject("End Spawn").AddComponent<EndSpawn>();

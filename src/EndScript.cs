@@ -17,7 +17,6 @@ public class EndScript : MonoBehaviour
     private void Awake() {
         pathArray = GetComponent<PathArray>();
         dragScript = GetComponent<ClickDrag>();
-        myPug.SetActive(false);
     }
 
     private void Update() {
