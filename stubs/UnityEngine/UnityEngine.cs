@@ -267,7 +267,7 @@ namespace UnityEngine
         /// <summary>Plays one frame, in Unity's order.</summary>
         public static void Step()
         {
-            for (var fresh = Scripts().Where(b => !b.awoken).ToList(); fresh.Count > 0; fresh = Scripts().Where(b => !b.awoken).ToList())
+            for (List<MonoBehaviour> fresh; (fresh = Scripts().Where(b => !b.awoken).ToList()).Count > 0;)
                 foreach (var b in fresh.Where(b => b.gameObject.activeInHierarchy))
                 {
                     b.awoken = true;
