@@ -40,7 +40,7 @@ public class ClickDrag : MonoBehaviour
         // On release the tile jumps to the last free slot seen, or back to its previous spot.
         transform.position = targetPosition;
 
-        if (targetPosition != previousPosition)
+        if (!isPlaced && targetPosition != previousPosition)
         {
             isPlaced = true;
 

@@ -45,7 +45,7 @@ public class GameTests
         Program.Drag(1, -2, 5, 5);
         var show = Program.Show();
         Assert.Contains("Horizontal (0, 0): Horizontal\n", show);
-        Assert.Contains("Horizontal (0, -2): Horizontal\n", show);
+        Assert.Single(show.Split('\n'), l => l == "Horizontal (0, -2): Horizontal");
         Assert.Contains("Vertical (1, -2): Vertical\n", show);
         Assert.DoesNotContain("Vertical (0, 0)", show);
         Assert.DoesNotContain("(5, 5)", show);
