@@ -20,9 +20,9 @@ public class ClickDrag : MonoBehaviour
         myRend = GetComponent<SpriteRenderer>();
         // The spawn spot is recorded once, so every replacement copy appears where this tile first
         // stood.
-        startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        startPosition = transform.position;
         dragging = false;
-        previousPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        previousPosition = transform.position;
         // With no slot touched, the target equals the start, so releasing snaps the tile back.
         targetPosition = previousPosition;
         isPlaced = false;
@@ -76,7 +76,7 @@ public class ClickDrag : MonoBehaviour
         // component.
         if (collision.CompareTag("Empty") && !ocuppiedScript.isOccupied)
         {
-            targetPosition = new Vector3(collision.transform.position.x, collision.transform.position.y, collision.transform.position.z);
+            targetPosition = collision.transform.position;
         }
     }
 
