@@ -48,7 +48,7 @@ public static class Program
     /// <summary>A UI button: runs the method on the active objects' scripts, then the frames of a scene load.</summary>
     public static void Click(string method)
     {
-        foreach (var b in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList())
+        foreach (var b in Engine.Active<MonoBehaviour>().ToList())
             b.GetType().GetMethod(method, Type.EmptyTypes)?.Invoke(b, null);
         Wait(0.2f);
     }

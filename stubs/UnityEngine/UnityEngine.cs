@@ -247,7 +247,8 @@ namespace UnityEngine
             if (!doomed.TryGetValue(g, out var due) || time + t < due) doomed[g] = time + t;
         }
 
-        static IEnumerable<MonoBehaviour> Scripts() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>());
+        /// <summary>The components of type T on the objects active in the hierarchy.</summary>
+        public static IEnumerable<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>());
 
         static void Send(Component c, string message, params object[] args) =>
             c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args);
@@ -267,20 +268,20 @@ namespace UnityEngine
         /// <summary>Plays one frame, in Unity's order.</summary>
         public static void Step()
         {
-            for (List<MonoBehaviour> fresh; (fresh = Scripts().Where(b => !b.awoken).ToList()).Count > 0;)
+            for (List<MonoBehaviour> fresh; (fresh = Active<MonoBehaviour>().Where(b => !b.awoken).ToList()).Count > 0;)
                 foreach (var b in fresh.Where(b => b.gameObject.activeInHierarchy))
                 {
                     b.awoken = true;
                     Send(b, "Awake");
                 }
-            foreach (var b in Scripts().Where(b => b.awoken && !b.started).ToList().Where(b => b.gameObject.activeInHierarchy))
+            foreach (var b in Active<MonoBehaviour>().Where(b => b.awoken && !b.started).ToList().Where(b => b.gameObject.activeInHierarchy))
             {
                 b.started = true;
                 Send(b, "Start");
             }
             Triggers();
             Mouse();
-            foreach (var b in Scripts().Where(b => b.started).ToList().Where(b => b.gameObject.activeInHierarchy)) Send(b, "Update");
+            foreach (var b in Active<MonoBehaviour>().Where(b => b.started).ToList().Where(b => b.gameObject.activeInHierarchy)) Send(b, "Update");
 
             time += Time.deltaTime;
             foreach (var g in doomed.Where(d => d.Value <= time).Select(d => d.Key).ToList())
@@ -297,7 +298,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var boxes = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<BoxCollider2D>()).ToList();
+            var boxes = Active<BoxCollider2D>().ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
